@@ -14,8 +14,8 @@ namespace InitPlugIn
     public static class GateWay
     {
         /// <summary>
-        /// These counts are static and are not reset in this class, so a round's "first success"
-        /// and "last failure" rules assume they start at zero.
+        /// These counts start at zero for each round of TestQtnServer, which the round's "first
+        /// success" and "last failure" rules rely on.
         /// </summary>
         private static int _qtnThreadSuccCount = 0;
         private static int _qtnThreadFailCount = 0;
@@ -106,6 +106,8 @@ namespace InitPlugIn
             // A fresh unsignalled event for each round, so the wait below blocks until a callback
             // sets it.
             _manEvent = new ManualResetEvent(false);
+            _qtnThreadSuccCount = 0;
+            _qtnThreadFailCount = 0;
             
             //测试行情服务器：结果已线程返回，不需要关心返回结果
             for (int i = 0; i < Structs.g_QtnServer.Count; i++)
