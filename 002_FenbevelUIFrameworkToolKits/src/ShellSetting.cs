@@ -142,6 +142,7 @@ namespace Fenbevel.UIFramework.ToolKits
         /// <summary>
         /// 加密码
         /// </summary>
+        [System.Runtime.Serialization.IgnoreDataMember]
         public String PackKey
         {
             get { return _PackKey; }
