@@ -23,7 +23,7 @@ namespace TradeGateway
 {
     public class GatewayServer
     {
-        private readonly List<string[]> _Records;
+        private readonly string _DataFile;
         private readonly List<TcpListener> _Listeners = new List<TcpListener>();
 
         /// <summary>
@@ -31,11 +31,13 @@ namespace TradeGateway
         /// </summary>
         public List<string> PushRegistrations { get; } = new List<string>();
 
+        /// <summary>
+        /// The data file is read on every request, so a run may change it while the server runs;
+        /// the quote-server ports are those it lists when the server starts.
+        /// </summary>
         public GatewayServer(string dataFile)
         {
-            _Records = File.ReadAllLines(dataFile)
-                .Where(line => line.Trim() != "" && !line.StartsWith("#"))
-                .Select(line => line.Split('|')).ToList();
+            _DataFile = dataFile;
         }
 
         public void Start(int port)
@@ -54,7 +56,9 @@ namespace TradeGateway
 
         private IEnumerable<string[]> Records(string kind)
         {
-            return _Records.Where(r => r[0] == kind);
+            return File.ReadAllLines(_DataFile)
+                .Where(line => line.Trim() != "" && !line.StartsWith("#"))
+                .Select(line => line.Split('|')).Where(r => r[0] == kind).ToList();
         }
 
         private void Listen(TcpListener listener, string[] quoteServer)
