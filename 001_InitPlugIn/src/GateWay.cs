@@ -739,19 +739,17 @@ namespace InitPlugIn
                     {
                         MinQuote tMinQuote = new MinQuote();
                         tMinQuote.InstID = dtret.Rows[i][3].ToString();
+                        tMinQuote.Price = Convert.ToDouble(dtret.Rows[i][11].ToString());
+                        tMinQuote.Amount = Convert.ToDouble(dtret.Rows[i][40].ToString());
+                        tMinQuote.Volume = Convert.ToInt32(dtret.Rows[i][34].ToString());
+                        tMinQuote.time = dtret.Rows[i][43].ToString();
                         bool bFind = false;
-                        // A matching entry keeps its other fields and only has price, amount,
-                        // volume and time refreshed. A new entry is added with InstID only, and no
-                        // price.
+                        // Price, amount, volume and time come from the row: a matching entry is
+                        // refreshed with them, and a new entry is added with them.
                         for (int j = 0; j < Global.g_MinQuote.Count; j++)
                         {
                             if (Global.g_MinQuote[j].InstID.CompareTo(tMinQuote.InstID) == 0)
                             {
-                                tMinQuote = Global.g_MinQuote[j];
-                                tMinQuote.Price = Convert.ToDouble(dtret.Rows[i][11].ToString());
-                                tMinQuote.Amount = Convert.ToDouble(dtret.Rows[i][40].ToString());
-                                tMinQuote.Volume = Convert.ToInt32(dtret.Rows[i][34].ToString());
-                                tMinQuote.time = dtret.Rows[i][43].ToString();
                                 Global.g_MinQuote[j] = tMinQuote;
                                 bFind = true;
                             }

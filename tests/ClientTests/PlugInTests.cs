@@ -122,6 +122,7 @@ namespace ClientTests
             Assert.Equal("现货", Global.g_Quote.Single(q => q.InstID == "Ag99.9").MarketName);
             Assert.Equal(new[] { 120, 40 }, new[] { Global.g_DeliveryQuote.Single().lvol0, Global.g_DeliveryQuote.Single().lvol3 });
             Assert.Equal("Au(T+N1)", Global.g_MinQuote.Single().InstID);
+            Assert.Equal(301.5, Global.g_MinQuote.Single().Price);
             Assert.Equal("Au99.99", Global.g_custFeeRate.Single().InstID);
             Assert.Equal("0001", Global.g_Announcement.Single()._seqNo);
             Assert.Equal(1, Structs.g_nQtnSelected);
