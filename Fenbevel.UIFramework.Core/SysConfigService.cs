@@ -71,7 +71,9 @@ namespace Fenbevel.UIFramework.Core
         }
 
         /// <summary>
-        /// Returns null when the file does not exist.
+        /// Returns null when the file does not exist. A file with a flag is read in either form, as
+        /// the flag may have been switched since the file was written; SaveXml then stores it in
+        /// the form the flag asks for.
         /// </summary>
         public static XmlDocument LoadXml(string file, string encryptedFlag)
         {
@@ -80,12 +82,15 @@ namespace Fenbevel.UIFramework.Core
                 return null;
             }
             byte[] data = File.ReadAllBytes(file);
-            if (encryptedFlag != null && FileIsEncrypted(encryptedFlag))
-            {
-                data = GetCryptography().Decrypt(data);
-            }
             XmlDocument doc = new XmlDocument();
-            doc.Load(new MemoryStream(data));
+            try
+            {
+                doc.Load(new MemoryStream(data));
+            }
+            catch (XmlException) when (encryptedFlag != null)
+            {
+                doc.Load(new MemoryStream(GetCryptography().Decrypt(data)));
+            }
             return doc;
         }
 

@@ -165,22 +165,19 @@ namespace ClientTests
         }
 
         [Fact]
-        public void ConfigManagerForm_AddsConfigureKeysPlainAndEncrypted()
+        public void ConfigManagerForm_KeepsConfigureKeysWhenItsEncryptionIsTurnedOn()
         {
-            foreach (bool encrypted in new[] { false, true })
-            {
-                string appPath = Ui.NewFolder();
-                ConfigManager.Set("APP_PATH", appPath);
-                SysConfigService.Initialize(appPath);
-                SysConfigService.Set("CONFIGURE_ENCRYPTED", encrypted.ToString());
-                ConfigManagerForm form = new ConfigManagerForm("Configure");
-                form.Show();
-                Assert.Empty(Ui.Answering(() => Ui.Click(form, "AddButton"), AddEntry("SeatType", "person")));
+            string file = Path.Combine(_AppPath, "Configure.xml");
+            ConfigManagerForm form = new ConfigManagerForm("Configure");
+            form.Show();
+            Assert.Empty(Ui.Answering(() => Ui.Click(form, "AddButton"), AddEntry("SeatType", "person")));
+            Assert.Contains("SeatType", File.ReadAllText(file));
+            SysConfigService.Set("CONFIGURE_ENCRYPTED", "True");
+            Assert.Empty(Ui.Answering(() => Ui.Click(form, "AddButton"), AddEntry("Skin", "blue")));
 
-                Assert.Equal("SeatType = person", Ui.Find<TreeView>(form, "ConfigTreeView").Nodes[0].Nodes[0].Text);
-                Assert.Equal("person", Factory.GetIConfigManagerInstance("Configure").GetRoot().Children.Single(c => c.ID == "SeatType").Value);
-                Assert.Equal(!encrypted, File.ReadAllText(Path.Combine(appPath, "Configure.xml")).Contains("SeatType"));
-            }
+            Assert.Equal("Skin = blue", Ui.Find<TreeView>(form, "ConfigTreeView").Nodes[0].Nodes[1].Text);
+            Assert.DoesNotContain("SeatType", File.ReadAllText(file));
+            Assert.Equal(new[] { "SeatType", "Skin" }, ConfigureService.Load(_AppPath).Keys);
         }
 
         [Fact]
