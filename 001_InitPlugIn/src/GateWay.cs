@@ -135,6 +135,8 @@ namespace InitPlugIn
                     string Tracestr = string.Format("---行情测试连接报错TestQtnServer(){1}:{2}---:{0}", e.Message, serverEntry.Server1.IP, serverEntry.Server1.Port);
                     Trace.WriteLine(Tracestr);
                     LoggingService.Info(Tracestr);
+                    // A tester that did not start never calls back, so it counts as failed here.
+                    NetThread_OnTestFinished(i, false);
                 }
 
             }
@@ -173,10 +175,11 @@ namespace InitPlugIn
                 }
                 else//线程返回测试失败
                 {
-                    // Each started tester calls back once, so the fail count is read before it is
-                    // raised. With 3 servers, only the third failure sees 2 == 3 - 1, and that
-                    // happens only when all three failed. It then falls back to index 0 and
-                    // releases the waiting start-up thread.
+                    // Each tester reports once, from its thread or, when it did not start, from
+                    // TestQtnServer, so the fail count is read before it is raised. With 3 servers,
+                    // only the third failure sees 2 == 3 - 1, and that happens only when all three
+                    // failed. It then falls back to index 0 and releases the waiting start-up
+                    // thread.
                     if (_qtnThreadFailCount == (Structs.g_QtnServer.Count - 1))//在计划行情测试失败次数=行情服务器个数-1
                     {
                         Structs.g_nQtnSelected = 0;
