@@ -81,13 +81,22 @@ namespace Fenbevel.UIFramework.ToolKits
         /// <summary>
         /// Returns an instance of the first exported class in the file that implements an interface
         /// named ICryptography, with the name matched ignoring case, or null if there is none. The
-        /// class needs a public parameterless constructor.
+        /// class needs a public parameterless constructor. A file that is not a .NET assembly, or
+        /// whose types can't be loaded, has none.
         /// </summary>
         private object GetIFileCryptography(string assemblyFileName)
         {
-            Assembly assembly = Assembly.LoadFile(assemblyFileName);
-
-            Type[] types = assembly.GetExportedTypes();
+            Assembly assembly;
+            Type[] types;
+            try
+            {
+                assembly = Assembly.LoadFile(assemblyFileName);
+                types = assembly.GetExportedTypes();
+            }
+            catch (Exception)
+            {
+                return null;
+            }
 
             for (int i = 0; i < types.Length; i++)
             {

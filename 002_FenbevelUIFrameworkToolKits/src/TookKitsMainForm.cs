@@ -50,6 +50,7 @@ namespace Fenbevel.UIFramework.ToolKits
         {
             SysSettingForm frm = new SysSettingForm();
             frm.ShowDialog();
+            frm.Dispose();
         }
 
         private void configureToolStripMenuItem_Click(object sender, EventArgs e)
@@ -84,6 +85,7 @@ namespace Fenbevel.UIFramework.ToolKits
                 ShowDialogHelper.ShowInfo("尚未设置应用程序路径！");
                 SysSettingForm frm = new SysSettingForm();
                 frm.ShowDialog();
+                frm.Dispose();
                 return false;
             }
 

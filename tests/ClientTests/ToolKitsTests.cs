@@ -137,7 +137,12 @@ namespace ClientTests
             Ui.Find<CheckBox>(form, "CryptographyCheckBox").Checked = false;
             Ui.Find<CheckBox>(form, "ConfigureCheckBox").Checked = true;
             Ui.Find<TextBox>(form, "AppPathTextBox").Text = _AppPath;
+            string native = Path.Combine(_AppPath, "native.dll");
+            File.WriteAllText(native, "MZ native code");
 
+            Assert.Equal(new[] { "您选择的动态库" + native + "没有实现Fenbevel.UIFramework.Core.ICryptography接口的加密算法类！" },
+                Ui.Answering(() => Ui.Click(form, "CryptographyBrowserButton"), Ui.FileName(native)));
+            Assert.Equal("", Ui.Find<TextBox>(form, "CryptographyTextBox").Text);
             Assert.Equal(new[] { "设置成功！" }, Ui.Answering(() =>
             {
                 Ui.Click(form, "CryptographyBrowserButton");
