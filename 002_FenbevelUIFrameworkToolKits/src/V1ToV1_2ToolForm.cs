@@ -39,9 +39,9 @@ namespace Fenbevel.UIFramework.ToolKits
             FileInfo[] groupFiles = dInfo.GetFiles("*.cs", SearchOption.AllDirectories);
             foreach (FileInfo gFile in groupFiles)
             {
-                // Sources are read in the system ANSI code page and written back as UTF-16. Every
-                // .cs and .csproj file under the root is rewritten even when nothing changed.
-                string file = File.ReadAllText(gFile.FullName, Encoding.Default);
+                // Sources are read by ReadSourceFile and written back as UTF-16. Every .cs and
+                // .csproj file under the root is rewritten even when nothing changed.
+                string file = ReadSourceFile(gFile.FullName);
                 file = Replace(file);
                 File.WriteAllText(gFile.FullName, file, Encoding.Unicode);
             }
@@ -49,7 +49,7 @@ namespace Fenbevel.UIFramework.ToolKits
             groupFiles = dInfo.GetFiles("*.csproj", SearchOption.AllDirectories);
             foreach (FileInfo gFile in groupFiles)
             {
-                string file = File.ReadAllText(gFile.FullName, Encoding.Default);
+                string file = ReadSourceFile(gFile.FullName);
                 file = ReplaceProjectFile(file);
                 File.WriteAllText(gFile.FullName, file, Encoding.Unicode);
             }
@@ -81,6 +81,22 @@ namespace Fenbevel.UIFramework.ToolKits
         }
 
         /// <summary>
+        /// Reads a file by its byte order mark, else as UTF-8, else, when the bytes are not valid
+        /// UTF-8, in the system ANSI code page.
+        /// </summary>
+        private static string ReadSourceFile(string fileName)
+        {
+            try
+            {
+                return File.ReadAllText(fileName, new UTF8Encoding(false, true));
+            }
+            catch (DecoderFallbackException)
+            {
+                return File.ReadAllText(fileName, Encoding.Default);
+            }
+        }
+
+        /// <summary>
         /// Escapes only dots, which is enough for the fixed names passed in here.
         /// </summary>
         private string RelaceSpecailString(string value)
@@ -93,7 +109,8 @@ namespace Fenbevel.UIFramework.ToolKits
             string returnValue = context;
             for (int i = 0; i < list.Count; i++)
 			{
-                returnValue = returnValue.Replace(string.Format("Fenbevel.Core.{0}", list[i]), string.Format("Fenbevel.UIFramework.Entity.{0}", list[i]));
+                // Only the whole name moves: Fenbevel.Core.TextValueList is not an entity.
+                returnValue = Regex.Replace(returnValue, string.Format("Fenbevel\\.Core\\.{0}\\b", Regex.Escape(list[i])), string.Format("Fenbevel.UIFramework.Entity.{0}", list[i]));
 			}
             return returnValue;
         }
@@ -225,7 +242,9 @@ namespace Fenbevel.UIFramework.ToolKits
         {
             string returnValue = string.Empty;
             // replacingValue must already be regex-escaped. It is inserted into the pattern as is.
-            returnValue = string.Format("{0}.*?Version=1\\.0\\.0\\.0",replacingValue);
+            // The context is one line of XML, so the match stays inside one attribute value or
+            // text and never spans elements.
+            returnValue = string.Format("{0}[^\"<>]*?Version=1\\.0\\.0\\.0",replacingValue);
             string str1 = context;
             Regex rxSep = new Regex(returnValue, RegexOptions.IgnoreCase | RegexOptions.Multiline);
             MatchCollection matches = rxSep.Matches(str1, 0);

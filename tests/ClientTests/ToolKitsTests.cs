@@ -254,10 +254,12 @@ namespace ClientTests
         {
             string source = Directory.CreateDirectory(Path.Combine(_AppPath, "src")).FullName;
             string references = Directory.CreateDirectory(Path.Combine(_AppPath, "ref")).FullName;
-            File.WriteAllText(Path.Combine(source, "Form1.cs"), "using System;\r\nusing Fenbevel.Core;\r\nusing Fenbevel.Common;\r\nclass A { Fenbevel.Core.TextValue v; Fenbevel.Core.Plugin p; }\r\n");
+            File.WriteAllText(Path.Combine(source, "Form1.cs"), "using System;\r\nusing Fenbevel.Core;\r\nusing Fenbevel.Common;\r\n// 行情窗体\r\n" +
+                "class A { Fenbevel.Core.TextValue v; Fenbevel.Core.Plugin p; Fenbevel.Core.TextValueList l; }\r\n");
             string reference = "<Reference Include=\"Fenbevel.{0}, Version=1.0.0.0, Culture=neutral\"><HintPath>..\\ref\\Fenbevel.{0}.dll</HintPath></Reference>";
-            File.WriteAllText(Path.Combine(source, "App.csproj"), "<Project xmlns=\"http://schemas.microsoft.com/developer/msbuild/2003\"><ItemGroup>" +
-                string.Format(reference, "Core") + string.Format(reference, "Common") + "</ItemGroup></Project>");
+            File.WriteAllText(Path.Combine(source, "App.csproj"), "<Project xmlns=\"http://schemas.microsoft.com/developer/msbuild/2003\">" +
+                "<ItemGroup><Compile Include=\"..\\Fenbevel.Core\\Shared.cs\" /></ItemGroup><ItemGroup>" +
+                string.Format(reference, "Core") + string.Format(reference, "Common") + string.Format(reference, "WorkView") + "</ItemGroup></Project>");
             File.WriteAllText(Path.Combine(references, "Fenbevel.Core.dll"), "1.0");
             File.WriteAllText(Path.Combine(references, "Other.dll"), "other");
             V1ToV1_2ToolForm form = new V1ToV1_2ToolForm();
@@ -269,14 +271,17 @@ namespace ClientTests
 
             string code = File.ReadAllText(Path.Combine(source, "Form1.cs"));
             Assert.Contains("using Fenbevel.UIFramework.Core;\r\nusing Fenbevel.UIFramework.Entity;\r\nusing Fenbevel.UIFramework.Common;", code);
-            Assert.Contains("Fenbevel.UIFramework.Entity.TextValue v; Fenbevel.UIFramework.Core.Plugin p;", code);
+            Assert.Contains("// 行情窗体\r\nclass A { Fenbevel.UIFramework.Entity.TextValue v; Fenbevel.UIFramework.Core.Plugin p; Fenbevel.UIFramework.Core.TextValueList l; }", code);
             XNamespace ns = "http://schemas.microsoft.com/developer/msbuild/2003";
-            var project = XDocument.Load(Path.Combine(source, "App.csproj")).Descendants(ns + "Reference")
+            XDocument projectFile = XDocument.Load(Path.Combine(source, "App.csproj"));
+            Assert.Equal("..\\Fenbevel.Core\\Shared.cs", projectFile.Descendants(ns + "Compile").Single().Attribute("Include").Value);
+            var project = projectFile.Descendants(ns + "Reference")
                 .Select(r => r.Attribute("Include").Value.Split(',')[0] + "|" + r.Attribute("Include").Value.Split(',')[1].Trim() + "|" + r.Element(ns + "HintPath").Value);
             Assert.Equal(new[] { "Fenbevel.UIFramework.Entity|Version=1.2.1.0|..\\ref\\Fenbevel.UIFramework.Entity.dll",
                 "Fenbevel.UIFramework.Core|Version=1.2.1.0|..\\ref\\Fenbevel.UIFramework.Core.dll",
                 "Fenbevel.Windows.Forms|Version=1.2.1.0|..\\ref\\Fenbevel.Windows.Forms.dll",
-                "Fenbevel.UIFramework.Common|Version=1.2.1.0|..\\ref\\Fenbevel.UIFramework.Common.dll" }, project);
+                "Fenbevel.UIFramework.Common|Version=1.2.1.0|..\\ref\\Fenbevel.UIFramework.Common.dll",
+                "Fenbevel.UIFramework.WorkView|Version=1.2.1.0|..\\ref\\Fenbevel.UIFramework.WorkView.dll" }, project);
             Assert.Equal(new[] { "Fenbevel.UIFramework.Common.dll", "Fenbevel.UIFramework.Core.dll", "Fenbevel.UIFramework.Entity.dll", "Fenbevel.Windows.Forms.dll", "Other.dll" },
                 Directory.GetFiles(references).Select(Path.GetFileName).OrderBy(f => f, StringComparer.Ordinal));
         }
