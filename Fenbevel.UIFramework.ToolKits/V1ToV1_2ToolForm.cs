@@ -17,7 +17,7 @@ namespace Fenbevel.UIFramework.ToolKits
             InitializeComponent();
         }
 
-        IList<string> list = new List<string>();
+        IList<string> entityNames = new List<string>();
 
         private void UpdateButton_Click(object sender, EventArgs e)
         {
@@ -99,7 +99,7 @@ namespace Fenbevel.UIFramework.ToolKits
         /// <summary>
         /// Escapes only dots, which is enough for the fixed names passed in here.
         /// </summary>
-        private string RelaceSpecailString(string value)
+        private string EscapeDots(string value)
         {
             return value.Replace(".","\\.");
         }
@@ -107,10 +107,10 @@ namespace Fenbevel.UIFramework.ToolKits
         private string ReplaceSpecialStrings(string context)
         {
             string returnValue = context;
-            for (int i = 0; i < list.Count; i++)
+            for (int i = 0; i < entityNames.Count; i++)
 			{
                 // Only the whole name moves: Fenbevel.Core.TextValueList is not an entity.
-                returnValue = Regex.Replace(returnValue, string.Format("Fenbevel\\.Core\\.{0}\\b", Regex.Escape(list[i])), string.Format("Fenbevel.UIFramework.Entity.{0}", list[i]));
+                returnValue = Regex.Replace(returnValue, string.Format("Fenbevel\\.Core\\.{0}\\b", Regex.Escape(entityNames[i])), string.Format("Fenbevel.UIFramework.Entity.{0}", entityNames[i]));
 			}
             return returnValue;
         }
@@ -205,70 +205,63 @@ namespace Fenbevel.UIFramework.ToolKits
         /// </summary>
         private string ReplaceProjectFile(string context)
         {
-            string returnValue = context;
-
             XmlDocument doc = new XmlDocument();
             doc.XmlResolver = null;
-            string xml = context;
-            doc.LoadXml(xml);
+            doc.LoadXml(context);
             XmlNode root = doc.DocumentElement;
             for (int i = 0; i < doc.ChildNodes.Count; i++)
 			{
                 AddNode(root,doc.ChildNodes[i]);
 			}
-            returnValue = doc.OuterXml;
+            string returnValue = doc.OuterXml;
             // The arguments are regex patterns, so the dots are escaped first. These matches
             // ignore case and are not anchored at a word boundary. A name already starting with
             // Fenbevel.UIFramework. is not matched, because the pattern needs "Fenbevel." directly
             // followed by the old suffix.
-            returnValue = RelaceString(returnValue, RelaceSpecailString("Fenbevel.Core.dll"), "Fenbevel.UIFramework.Core.dll");
-            returnValue = RelaceString(returnValue, RelaceSpecailString("Fenbevel.WorkView.dll"), "Fenbevel.UIFramework.WorkView.dll");
-            returnValue = RelaceString(returnValue, RelaceSpecailString("Fenbevel.Common.dll"), "Fenbevel.UIFramework.Common.dll");
-            returnValue = RelaceString(returnValue, RelaceSpecailString("Fenbevel.DataConnection.dll"), "Fenbevel.UIFramework.DataConnection.dll");
-            returnValue = RelaceString(returnValue, RelaceSpecailString("Fenbevel.Task.dll"), "Fenbevel.UIFramework.Task.dll");
-            returnValue = RelaceString(returnValue, RelaceSpecailString("Fenbevel.BccConnection.dll"), "Fenbevel.UIFramework.BccConnection.dll");
+            returnValue = ReplaceString(returnValue, EscapeDots("Fenbevel.Core.dll"), "Fenbevel.UIFramework.Core.dll");
+            returnValue = ReplaceString(returnValue, EscapeDots("Fenbevel.WorkView.dll"), "Fenbevel.UIFramework.WorkView.dll");
+            returnValue = ReplaceString(returnValue, EscapeDots("Fenbevel.Common.dll"), "Fenbevel.UIFramework.Common.dll");
+            returnValue = ReplaceString(returnValue, EscapeDots("Fenbevel.DataConnection.dll"), "Fenbevel.UIFramework.DataConnection.dll");
+            returnValue = ReplaceString(returnValue, EscapeDots("Fenbevel.Task.dll"), "Fenbevel.UIFramework.Task.dll");
+            returnValue = ReplaceString(returnValue, EscapeDots("Fenbevel.BccConnection.dll"), "Fenbevel.UIFramework.BccConnection.dll");
 
-            returnValue = ReplaceDllRef(returnValue, RelaceSpecailString("Fenbevel.Core"), "Fenbevel.UIFramework.Core");
-            returnValue = ReplaceDllRef(returnValue, RelaceSpecailString("Fenbevel.WorkView"), "Fenbevel.UIFramework.WorkView");
-            returnValue = ReplaceDllRef(returnValue, RelaceSpecailString("Fenbevel.Common"), "Fenbevel.UIFramework.Common");
-            returnValue = ReplaceDllRef(returnValue, RelaceSpecailString("Fenbevel.DataConnection"), "Fenbevel.UIFramework.DataConnection");
-            returnValue = ReplaceDllRef(returnValue, RelaceSpecailString("Fenbevel.Task"), "Fenbevel.UIFramework.Task");
-            returnValue = ReplaceDllRef(returnValue, RelaceSpecailString("Fenbevel.BccConnection"), "Fenbevel.UIFramework.BccConnection");
+            returnValue = ReplaceDllRef(returnValue, EscapeDots("Fenbevel.Core"), "Fenbevel.UIFramework.Core");
+            returnValue = ReplaceDllRef(returnValue, EscapeDots("Fenbevel.WorkView"), "Fenbevel.UIFramework.WorkView");
+            returnValue = ReplaceDllRef(returnValue, EscapeDots("Fenbevel.Common"), "Fenbevel.UIFramework.Common");
+            returnValue = ReplaceDllRef(returnValue, EscapeDots("Fenbevel.DataConnection"), "Fenbevel.UIFramework.DataConnection");
+            returnValue = ReplaceDllRef(returnValue, EscapeDots("Fenbevel.Task"), "Fenbevel.UIFramework.Task");
+            returnValue = ReplaceDllRef(returnValue, EscapeDots("Fenbevel.BccConnection"), "Fenbevel.UIFramework.BccConnection");
 
             return returnValue;
         }
 
-        private string ReplaceDllRef(string context, string replacingValue, string replacedValue)
+        private string ReplaceDllRef(string context, string oldValue, string newValue)
         {
-            string returnValue = string.Empty;
-            // replacingValue must already be regex-escaped. It is inserted into the pattern as is.
+            // oldValue must already be regex-escaped. It is inserted into the pattern as is.
             // The context is one line of XML, so the match stays inside one attribute value or
             // text and never spans elements.
-            returnValue = string.Format("{0}[^\"<>]*?Version=1\\.0\\.0\\.0",replacingValue);
-            string str1 = context;
-            Regex rxSep = new Regex(returnValue, RegexOptions.IgnoreCase | RegexOptions.Multiline);
-            MatchCollection matches = rxSep.Matches(str1, 0);
+            string pattern = string.Format("{0}[^\"<>]*?Version=1\\.0\\.0\\.0", oldValue);
+            Regex regex = new Regex(pattern, RegexOptions.IgnoreCase | RegexOptions.Multiline);
+            MatchCollection matches = regex.Matches(context, 0);
 
             for (int i = 0; i < matches.Count; i++)
             {
-                str1 = str1.Replace(matches[i].Value, replacedValue+",Version=1.2.1.0");
+                context = context.Replace(matches[i].Value, newValue + ",Version=1.2.1.0");
             }
-            return str1;
+            return context;
         }
 
-        private string DllRef(string context, string replacingValue, string replacedValue)
+        private string DllRef(string context, string oldValue, string newValue)
         {
-            string returnValue = string.Empty;
-            returnValue = string.Format("using[\\s]*?{0};", replacingValue);
-            string str1 = context;
-            Regex rxSep = new Regex(returnValue, RegexOptions.IgnoreCase | RegexOptions.Multiline);
-            MatchCollection matches = rxSep.Matches(str1, 0);
+            string pattern = string.Format("using[\\s]*?{0};", oldValue);
+            Regex regex = new Regex(pattern, RegexOptions.IgnoreCase | RegexOptions.Multiline);
+            MatchCollection matches = regex.Matches(context, 0);
 
             for (int i = 0; i < matches.Count; i++)
             {
-                str1 = str1.Replace(matches[i].Value, replacedValue);
+                context = context.Replace(matches[i].Value, newValue);
             }
-            return str1;
+            return context;
         }
 
         /// <summary>
@@ -280,52 +273,47 @@ namespace Fenbevel.UIFramework.ToolKits
         /// </summary>
         private string Replace(string context)
         {
-            string returnValue = string.Empty;
-            returnValue = "using[\\s]*?Fenbevel\\.Core;";
-            Regex rxSep = new Regex(returnValue, RegexOptions.IgnoreCase | RegexOptions.Multiline);
-            string str1 = context;
-            MatchCollection matches = rxSep.Matches(str1, 0);
+            Regex regex = new Regex("using[\\s]*?Fenbevel\\.Core;", RegexOptions.IgnoreCase | RegexOptions.Multiline);
+            MatchCollection matches = regex.Matches(context, 0);
 
             for (int i = 0; i < matches.Count; i++)
             {
                 // String.Replace rewrites every copy of the matched text, not only the match
                 // itself. A repeated identical using therefore expands on its first pass. Later
                 // iterations then find nothing left to replace.
-                str1 = str1.Replace(matches[i].Value, "using Fenbevel.UIFramework.Core;\r\nusing Fenbevel.UIFramework.Entity;");
+                context = context.Replace(matches[i].Value, "using Fenbevel.UIFramework.Core;\r\nusing Fenbevel.UIFramework.Entity;");
             }
 
-            str1 = ReplaceUsing(str1, RelaceSpecailString("Fenbevel.WorkView"), "Fenbevel.UIFramework.WorkView");
-            str1 = ReplaceUsing(str1, RelaceSpecailString("Fenbevel.Common"), "Fenbevel.UIFramework.Common");
-            str1 = ReplaceUsing(str1, RelaceSpecailString("Fenbevel.DataConnection"), "Fenbevel.UIFramework.DataConnection");
-            str1 = ReplaceUsing(str1, RelaceSpecailString("Fenbevel.Task"), "Fenbevel.UIFramework.Task");
-            str1 = ReplaceUsing(str1, RelaceSpecailString("Fenbevel.BccConnection"), "Fenbevel.UIFramework.BccConnection");
+            context = ReplaceUsing(context, EscapeDots("Fenbevel.WorkView"), "Fenbevel.UIFramework.WorkView");
+            context = ReplaceUsing(context, EscapeDots("Fenbevel.Common"), "Fenbevel.UIFramework.Common");
+            context = ReplaceUsing(context, EscapeDots("Fenbevel.DataConnection"), "Fenbevel.UIFramework.DataConnection");
+            context = ReplaceUsing(context, EscapeDots("Fenbevel.Task"), "Fenbevel.UIFramework.Task");
+            context = ReplaceUsing(context, EscapeDots("Fenbevel.BccConnection"), "Fenbevel.UIFramework.BccConnection");
             
-            // list is filled in V1_Load. If the form was not loaded, no entity-qualified names are
-            // moved and they end up under Fenbevel.UIFramework.Core.
-            str1 = ReplaceSpecialStrings(str1);
+            // entityNames is filled in V1_Load. If the form was not loaded, no entity-qualified
+            // names are moved and they end up under Fenbevel.UIFramework.Core.
+            context = ReplaceSpecialStrings(context);
             
-            str1 = RelaceString(str1, RelaceSpecailString("Fenbevel.Core"), "Fenbevel.UIFramework.Core");
-            str1 = RelaceString(str1, RelaceSpecailString("Fenbevel.WorkView"), "Fenbevel.UIFramework.WorkView");
-            str1 = RelaceString(str1, RelaceSpecailString("Fenbevel.Common"), "Fenbevel.UIFramework.Common");
-            str1 = RelaceString(str1, RelaceSpecailString("Fenbevel.DataConnection"), "Fenbevel.UIFramework.DataConnection");
-            str1 = RelaceString(str1, RelaceSpecailString("Fenbevel.Task"), "Fenbevel.UIFramework.Task");
-            str1 = RelaceString(str1, RelaceSpecailString("Fenbevel.BccConnection"), "Fenbevel.UIFramework.BccConnection");
-            return str1;
+            context = ReplaceString(context, EscapeDots("Fenbevel.Core"), "Fenbevel.UIFramework.Core");
+            context = ReplaceString(context, EscapeDots("Fenbevel.WorkView"), "Fenbevel.UIFramework.WorkView");
+            context = ReplaceString(context, EscapeDots("Fenbevel.Common"), "Fenbevel.UIFramework.Common");
+            context = ReplaceString(context, EscapeDots("Fenbevel.DataConnection"), "Fenbevel.UIFramework.DataConnection");
+            context = ReplaceString(context, EscapeDots("Fenbevel.Task"), "Fenbevel.UIFramework.Task");
+            context = ReplaceString(context, EscapeDots("Fenbevel.BccConnection"), "Fenbevel.UIFramework.BccConnection");
+            return context;
         }
 
-        private string ReplaceUsing(string context, string replacingValue, string replacedValue)
+        private string ReplaceUsing(string context, string oldValue, string newValue)
         {
-            string returnValue = string.Empty;
-            returnValue = string.Format("using[\\s]*?{0};", replacingValue);
-            string str1 = context;
-            Regex rxSep = new Regex(returnValue, RegexOptions.IgnoreCase | RegexOptions.Multiline);
-            MatchCollection matches = rxSep.Matches(str1, 0);
+            string pattern = string.Format("using[\\s]*?{0};", oldValue);
+            Regex regex = new Regex(pattern, RegexOptions.IgnoreCase | RegexOptions.Multiline);
+            MatchCollection matches = regex.Matches(context, 0);
 
             for (int i = 0; i < matches.Count; i++)
             {
-                str1 = str1.Replace(matches[i].Value, "using " + replacedValue + ";");
+                context = context.Replace(matches[i].Value, "using " + newValue + ";");
             }
-            return str1;
+            return context;
         }
 
         /// <summary>
@@ -334,19 +322,16 @@ namespace Fenbevel.UIFramework.ToolKits
         /// any casing becomes the new name. That includes occurrences inside longer identifiers
         /// such as Fenbevel.CoreX.
         /// </summary>
-        private string RelaceString(string context, string replacingValue, string replacedValue)
+        private string ReplaceString(string context, string oldValue, string newValue)
         {
-            string returnValue = string.Empty;
-            returnValue = replacingValue;
-            string str1 = context;
-            Regex rxSep = new Regex(returnValue, RegexOptions.IgnoreCase | RegexOptions.Multiline);
-            MatchCollection matches = rxSep.Matches(str1, 0);
+            Regex regex = new Regex(oldValue, RegexOptions.IgnoreCase | RegexOptions.Multiline);
+            MatchCollection matches = regex.Matches(context, 0);
 
             for (int i = 0; i < matches.Count; i++)
             {
-                str1 = str1.Replace(matches[i].Value, replacedValue);
+                context = context.Replace(matches[i].Value, newValue);
             }
-            return str1;
+            return context;
         }
 
         private void BrowseButton_Click(object sender, EventArgs e)
@@ -384,7 +369,7 @@ namespace Fenbevel.UIFramework.ToolKits
             {
                 if (type.IsClass && type.FullName.IndexOf("Fenbevel.UIFramework.Entity") >= 0)
                 {
-                    list.Add(type.FullName.Substring(type.FullName.LastIndexOf('.')+1,type.FullName.Length-type.FullName.LastIndexOf('.')-1));
+                    entityNames.Add(type.FullName.Substring(type.FullName.LastIndexOf('.')+1,type.FullName.Length-type.FullName.LastIndexOf('.')-1));
                 }
             }
         }
