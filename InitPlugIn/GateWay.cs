@@ -38,8 +38,8 @@ namespace InitPlugIn
             dt1.Rows.Add("20703");		//功能号
             dt1.Rows.Add("1");			//前端跟踪号
             dt1.Rows.Add("1");			// 版本标志
-            backcode = GateWayCom.SendToServer(0, dt1, ref dtret, ref strerr);
-            if ((backcode == 0))
+            backcode = GateWayCom.SendToServer(Structs.g_TradeCon, dt1, ref dtret, ref strerr);
+            if (backcode == 0)
             {
                 qtnServer = new ServerCfg[dtret.Rows.Count];
                 for (int i = 0; i < dtret.Rows.Count; i++)
@@ -70,8 +70,8 @@ namespace InitPlugIn
             dt1.Rows.Add("0");			//前端跟踪号
             dt1.Rows.Add("1");			// 版本标志
             strerr = "";
-            backcode = GateWayCom.SendToServer(0, dt1, ref dtret, ref strerr);
-            if ((backcode == 0))
+            backcode = GateWayCom.SendToServer(Structs.g_TradeCon, dt1, ref dtret, ref strerr);
+            if (backcode == 0)
             {
                 // The credentials come from the first reply row, columns 3 and 4.
                 GateWayCom.qtnCustNo = dtret.Rows[0][3].ToString();
@@ -312,10 +312,10 @@ namespace InitPlugIn
             // This ends the push request after the instrument string.
             dt1.Rows.Add("-1");
 
-            // Push registration is sent on channel 1, while every other request in this class uses
-            // channel 0.
-            backcode = GateWayCom.SendToServer(1, dt1, ref dtRet, ref strErr);
-            if ((backcode == 0))
+            // Push registration is sent on the quote connection that LoginQtnServer opened, while
+            // every other request in this class uses the trade connection.
+            backcode = GateWayCom.SendToServer(GateWayCom.g_QtnCon, dt1, ref dtRet, ref strErr);
+            if (backcode == 0)
             {
                 return true;
             }
@@ -355,7 +355,7 @@ namespace InitPlugIn
             dt1.Rows.Add("0");			//前端跟踪号
             // Query type "0" here means the client is logging out.
             dt1.Rows.Add("0");			//信息查询类型,客户端退出
-            backcode = GateWayCom.SendToServer(0, dt1, ref dtRet, ref strerrorinfo);
+            backcode = GateWayCom.SendToServer(Structs.g_TradeCon, dt1, ref dtRet, ref strerrorinfo);
             if (backcode == 0)
 
                 return true;
@@ -373,7 +373,7 @@ namespace InitPlugIn
             dt1.Rows.Add("1");			//前端跟踪号
             dt1.Rows.Add("");			//该市场内容暂时不用
 
-            int qtnRet = GateWayCom.SendToServer(0, dt1, ref dtret, ref strerr);
+            int qtnRet = GateWayCom.SendToServer(Structs.g_TradeCon, dt1, ref dtret, ref strerr);
             if (qtnRet != 0)
             {
                 return;
@@ -410,7 +410,7 @@ namespace InitPlugIn
             dt1.Rows.Add("20002");		//功能号
             dt1.Rows.Add("1");			//前端跟踪号
             dt1.Rows.Add("");			//该市场内容暂时不用
-            int qtnRet = GateWayCom.SendToServer(0, dt1, ref dtret, ref strerr);
+            int qtnRet = GateWayCom.SendToServer(Structs.g_TradeCon, dt1, ref dtret, ref strerr);
             if (qtnRet != 0)
             {
                 return;
@@ -472,7 +472,7 @@ namespace InitPlugIn
             dt1.Rows.Add("20003");		//功能号
             dt1.Rows.Add("1");			//前端跟踪号
             dt1.Rows.Add("");			//该市场内容暂时不用
-            int qtnRet = GateWayCom.SendToServer(0, dt1, ref dtret, ref strerr);
+            int qtnRet = GateWayCom.SendToServer(Structs.g_TradeCon, dt1, ref dtret, ref strerr);
             if (qtnRet != 0)
             {
                 return;
@@ -529,7 +529,7 @@ namespace InitPlugIn
             dt1.Rows.Add("20004");		//功能号
             dt1.Rows.Add("1");			//前端跟踪号
             dt1.Rows.Add("");			//该市场内容暂时不用
-            int qtnRet = GateWayCom.SendToServer(0, dt1, ref dtret, ref strerr);
+            int qtnRet = GateWayCom.SendToServer(Structs.g_TradeCon, dt1, ref dtret, ref strerr);
             if (qtnRet != 0)
             {
                 return;
@@ -585,7 +585,7 @@ namespace InitPlugIn
             dt1.Rows.Add("20009");		//功能号
             dt1.Rows.Add("1");			//前端跟踪号
             dt1.Rows.Add("");			//该市场内容暂时不用
-            int qtnRet = GateWayCom.SendToServer(0, dt1, ref dtret, ref strerr);
+            int qtnRet = GateWayCom.SendToServer(Structs.g_TradeCon, dt1, ref dtret, ref strerr);
             if (qtnRet != 0)
             {
                 return;
@@ -627,15 +627,15 @@ namespace InitPlugIn
         public static void QueryInstState()
         {
             string tradestate = "";
-            string tmpStr1 = ""; ;
-            string tmpStr2 = "";
+            string strerr = "";
+            string instID = "";
             DataTable dt1 = new DataTable();
             DataTable dtret = null;
             dt1.Columns.Add("请求包");
             dt1.Rows.Add("20005");		//功能号
             dt1.Rows.Add("1");			//前端跟踪号
             dt1.Rows.Add("");			
-            int qtnRet = GateWayCom.SendToServer(0, dt1, ref dtret, ref tmpStr1);
+            int qtnRet = GateWayCom.SendToServer(Structs.g_TradeCon, dt1, ref dtret, ref strerr);
             if (qtnRet != 0)
             {
                 return;
@@ -648,17 +648,17 @@ namespace InitPlugIn
                     {
                         continue;
                     }
-                    tmpStr2 = dtret.Rows[i][2].ToString();
+                    instID = dtret.Rows[i][2].ToString();
                     //找到对应的品种
                     for (int j=0;j<Global.g_Inst.Count;j++)
                     {
-                        if (Global.g_Inst[j].InstID.CompareTo(tmpStr2) == 0)
+                        if (Global.g_Inst[j].InstID.CompareTo(instID) == 0)
                         {
-                            System.Data.DataRow[] dr;
+                            DataRow[] dr;
                             // "Column3" is the default DataTable name of the third column, index
                             // 2, which holds the instrument code. Single quotes are doubled so the
                             // filter expression still parses.
-                            string searchstr = "Column3='"+tmpStr2.Replace("'", "''")+"'";			//注意这里是Column3,ksreal中，column3表示品种代码
+                            string searchstr = "Column3='"+instID.Replace("'", "''")+"'";			//注意这里是Column3,ksreal中，column3表示品种代码
                             dr=dtret.Select(searchstr);
                             if (dr.Length > 0)
                             {
@@ -698,7 +698,7 @@ namespace InitPlugIn
             dt1.Rows.Add("");			//品种代码
             dt1.Rows.Add("0");			//0或者1
 
-            int nBack = GateWayCom.SendToServer(0, dt1, ref dtret, ref strerr);
+            int nBack = GateWayCom.SendToServer(Structs.g_TradeCon, dt1, ref dtret, ref strerr);
             if (nBack == 0)
             {
                 for (i = 0; i < dtret.Rows.Count; i++)
@@ -856,7 +856,7 @@ namespace InitPlugIn
             dt1.Columns.Add("请求包");
             dt1.Rows.Add("20049");		//功能号
             dt1.Rows.Add("1");			//前端跟踪号
-            nBack = GateWayCom.SendToServer(0, dt1, ref dtret, ref strerr);
+            nBack = GateWayCom.SendToServer(Structs.g_TradeCon, dt1, ref dtret, ref strerr);
             if (nBack == 0)
             {
                 // Only the first row's flag is checked. On "Y" the old rates are dropped and every
@@ -906,7 +906,7 @@ namespace InitPlugIn
             // The start and end dates are both today, so only today's announcements are asked for.
             dt1.Rows.Add(DateTime.Now.Date.ToString("yyyyMMdd"));	//起始日期
             dt1.Rows.Add(DateTime.Now.Date.ToString("yyyyMMdd"));	//起始日期
-            int qtnRet = GateWayCom.SendToServer(0, dt1, ref dtret, ref strerr);
+            int qtnRet = GateWayCom.SendToServer(Structs.g_TradeCon, dt1, ref dtret, ref strerr);
             if (qtnRet != 0)
             {
                 return;
@@ -932,12 +932,12 @@ namespace InitPlugIn
                     filename = dirname + "\\" + GateWayCom.custno + dtret.Rows[i][7].ToString() + ".html";
                     if (!File.Exists(filename))
                     {
-                        Announcement tAnnouce = new Announcement();
-                        tAnnouce._an_title = dtret.Rows[i][4].ToString();
-                        tAnnouce._addDate = dtret.Rows[i][5].ToString();
-                        tAnnouce._addTime = dtret.Rows[i][6].ToString();
-                        tAnnouce._seqNo = dtret.Rows[i][7].ToString();
-                        Global.g_Announcement.Add(tAnnouce);
+                        Announcement tAnnounce = new Announcement();
+                        tAnnounce._an_title = dtret.Rows[i][4].ToString();
+                        tAnnounce._addDate = dtret.Rows[i][5].ToString();
+                        tAnnounce._addTime = dtret.Rows[i][6].ToString();
+                        tAnnounce._seqNo = dtret.Rows[i][7].ToString();
+                        Global.g_Announcement.Add(tAnnounce);
                     }
                 }
             }
