@@ -130,9 +130,9 @@ namespace Fenbevel.UIFramework.ToolKits
             }
         }
 
-        private void EnCryptionSettingForm_Load(object sender, EventArgs e)
+        private void SysSettingForm_Load(object sender, EventArgs e)
         {
-            string appPath = Fenbevel.UIFramework.Core.ConfigManager.Get("APP_PATH");
+            string appPath = ConfigManager.Get("APP_PATH");
 
             if (!string.IsNullOrEmpty(appPath))
             {
@@ -146,10 +146,10 @@ namespace Fenbevel.UIFramework.ToolKits
                 SysConfigService.Initialize();
             }
 
-            string encrptTypeName = SysConfigService.Get("FILE_CRYPTOGRAPH");
+            string encryptTypeName = SysConfigService.Get("FILE_CRYPTOGRAPH");
 
             // An empty or missing algorithm name means the default algorithm is used.
-            if (string.IsNullOrEmpty(encrptTypeName))
+            if (string.IsNullOrEmpty(encryptTypeName))
             {
                 this.CryptographyCheckBox.Checked = true;
                 SetCryptographyControlEnabled(false);
@@ -160,7 +160,7 @@ namespace Fenbevel.UIFramework.ToolKits
                 SetCryptographyControlEnabled(true);
                 // The name is assigned last, because SetCryptographyControlEnabled clears the text
                 // box while the default box is checked.
-                this.CryptographyTextBox.Text = encrptTypeName;
+                this.CryptographyTextBox.Text = encryptTypeName;
             }
             this.ResourceCheckBox.Checked = SysConfigService.FileIsEncrypted("RESOURCECONFIGURE_ENCRYPTED");
             this.ConfigureCheckBox.Checked = SysConfigService.FileIsEncrypted("CONFIGURE_ENCRYPTED");
@@ -448,7 +448,7 @@ namespace Fenbevel.UIFramework.ToolKits
             this.Name = "SysSettingForm";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "选项";
-            this.Load += new System.EventHandler(this.EnCryptionSettingForm_Load);
+            this.Load += new System.EventHandler(this.SysSettingForm_Load);
             this.groupBox1.ResumeLayout(false);
             this.groupBox1.PerformLayout();
             this.groupBox2.ResumeLayout(false);
