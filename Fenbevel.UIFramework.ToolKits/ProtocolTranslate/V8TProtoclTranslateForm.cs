@@ -97,8 +97,8 @@ namespace Fenbevel.UIFramework.ToolKits.ProtocolTranslate
 
                             // Flags compare case-insensitively: "y" or "Y" means yes, any other
                             // value means no.
-                            isReq = reader.GetAttribute(3).ToUpper() == "Y" ? true : false;
-                            isResp = reader.GetAttribute(4).ToUpper() == "Y" ? true : false;                            
+                            isReq = reader.GetAttribute(3).ToUpper() == "Y";
+                            isResp = reader.GetAttribute(4).ToUpper() == "Y";                            
                         }
 
                         //最外层元素：要么是<protocol_map>，要么是<Name>
